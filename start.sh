@@ -4,7 +4,7 @@
 set -eu
 port=${1:-8080}
 site=$(cd "$(dirname "$0")/src" && pwd)
-run=$(mktemp -d)
+run=$(mktemp -d) && chmod 755 "$run"  # nginx workers write request bodies there
 [ -f "$site/App_Data/roles.db" ] || sqlite3 "$site/App_Data/roles.db" < "$site/App_Data/schema.sql"
 cat > "$run/nginx.conf" <<CONF
 daemon off;
