@@ -100,8 +100,8 @@ public partial class Roles_ManageRoles : System.Web.UI.Page
     }
 
     /// <summary>
-    /// Deleting a role also deletes its user memberships, since throwOnPopulatedRole is true and
-    /// the provider throws instead of deleting when the role still has members.
+    /// Deleting a role also deletes its user memberships: throwOnPopulatedRole is false, so the
+    /// provider deletes a role that still has members instead of throwing.
     /// </summary>
     protected void RoleList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
@@ -109,7 +109,7 @@ public partial class Roles_ManageRoles : System.Web.UI.Page
         Label RoleNameLabel = RoleList.Rows[e.RowIndex].FindControl("RoleNameLabel") as Label;
 
         // Delete the role
-        Roles.DeleteRole(RoleNameLabel.Text, true);
+        Roles.DeleteRole(RoleNameLabel.Text, false);
         NoticeMessage.Text = "<div class='response-msg success ui-corner-all'><span>Sucess message</span>" +
                              "The role was successfully deleted!</div>";
         NoticeMessage.Visible = true;

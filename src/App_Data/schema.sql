@@ -38,3 +38,8 @@ INSERT INTO Users (pId, Username, ApplicationName, Email, Password, IsApproved, 
   ('6f1c2a3e-0001-4000-8000-000000000001', 'alice', '/', 'alice@example.com', '', 1, 0, '2026-01-01 00:00:00', '2026-01-01 00:00:00', '2026-01-01 00:00:00'),
   ('6f1c2a3e-0002-4000-8000-000000000002', 'bob', '/', 'bob@example.com', '', 1, 0, '2026-01-01 00:00:00', '2026-01-01 00:00:00', '2026-01-01 00:00:00'),
   ('6f1c2a3e-0003-4000-8000-000000000003', 'carol', '/', 'carol@example.com', '', 1, 0, '2026-01-01 00:00:00', '2026-01-01 00:00:00', '2026-01-01 00:00:00');
+
+-- The role provider deletes only the role's row; its memberships go with it.
+CREATE TRIGGER RoleMembershipsGo AFTER DELETE ON Roles BEGIN
+  DELETE FROM UsersInRoles WHERE Rolename = old.Rolename AND ApplicationName = old.ApplicationName;
+END;

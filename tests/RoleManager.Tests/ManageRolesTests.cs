@@ -43,4 +43,19 @@ public class ManageRolesTests(Site site)
         Assert.DoesNotContain(name, Site.Listed(page));
         Assert.DoesNotContain(name, Site.Listed(site.Get("ManageRoles.aspx")));
     }
+
+    [Fact]
+    public void DeletingARoleWithMembersDropsTheirMemberships()
+    {
+        string name = "R" + Site.Run + "Staffed";
+        site.CreateRole(name);
+        site.Tick(site.Get("UsersAndRoles.aspx"), name);
+        string page = site.Click("ManageRoles.aspx", site.Get("ManageRoles.aspx"), name);
+        Assert.Contains("The role was successfully deleted!", page);
+        Assert.DoesNotContain(name, Site.Listed(page));
+        site.CreateRole(name);
+        string users = site.Choose(site.Get("UsersAndRoles.aspx"), "RoleList", name);
+        Assert.Empty(Site.Listed(users));
+        Assert.False(Site.Ticked(users, name));
+    }
 }
