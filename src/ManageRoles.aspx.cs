@@ -124,8 +124,8 @@ public partial class Roles_ManageRoles : System.Web.UI.Page
         {
             // The cast assumes every data row has a DeleteButton LinkButton; returning false from
             // confirm cancels the postback.
-            LinkButton db = (LinkButton)e.Row.FindControl("DeleteButton");
-            db.Attributes.Add("onClick",
+            LinkButton deleteButton = (LinkButton)e.Row.FindControl("DeleteButton");
+            deleteButton.Attributes.Add("onClick",
                "javascript:return confirm('Are you sure you want to delete this role ?')");
         }
     }
