@@ -41,10 +41,10 @@ public partial class Roles_UsersAndRoles : System.Web.UI.Page
     private void BindUsersToUserList()
     {
         // Get the list of users in the system
-        MembershipUserCollection usernames = Membership.GetAllUsers();
+        MembershipUserCollection users = Membership.GetAllUsers();
 
-        // Bind the set of usernames to UserList
-        UserList.DataSource = usernames;
+        // Bind the set of users to UserList
+        UserList.DataSource = users;
         UserList.DataBind();
     }
 
