@@ -146,8 +146,7 @@ public partial class Roles_UsersAndRoles : System.Web.UI.Page
         Label UsernameBeingDeleted = RolesUserList.Rows[e.RowIndex].FindControl("UserNameLabel") as Label;
 
         Roles.RemoveUserFromRole(UsernameBeingDeleted.Text, roleName);
-        // The grid is rebound before the message is shown; the label read above is no longer
-        // needed after this point.
+        // The grid is rebound before the message is shown; the label read above still holds the name.
         DisplayUsersBelongingToRole();
         NoticeMessage.Text =
             String.Format("<div class='response-msg success ui-corner-all'><span>Sucess message</span>" +
